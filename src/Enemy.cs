@@ -31,7 +31,6 @@ public class Enemy : MonoBehaviour {
 
 	void Start(){
 		_CurrentState = state.Idle;
-		_Target = null;
 	}
 	
 	void Update () {
@@ -86,9 +85,11 @@ public class Enemy : MonoBehaviour {
 	}
 
 	void TargetNewPlayer(){
+		ActivePlayer deadTarget = _Target;
 		foreach(ActivePlayer p in GameData.instance.ActiveList){
-			// Targets the nearest player, with ties going to the later one in the list.
-			if(_Target.playerAvatar.GetComponent<Player>().CurrentState != Player.state.Dead && Vector3.Distance(this.transform.position, p.playerAvatar.transform.position) <= Vector3.Distance(this.transform.position, _Target.playerAvatar.transform.position)){
+			// Targets the nearest living player, with ties going to the later one in the list; the
+			// dead target stays only when nobody is alive.
+			if(p.playerAvatar.GetComponent<Player>().CurrentState != Player.state.Dead && (_Target == deadTarget || Vector3.Distance(this.transform.position, p.playerAvatar.transform.position) <= Vector3.Distance(this.transform.position, _Target.playerAvatar.transform.position))){
 				_Target = p;
 			}
 		}

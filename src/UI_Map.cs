@@ -270,6 +270,7 @@ public class UI_Map : MonoBehaviour
             currentState = mapState.Idle;
             //Move Players from current Node to New Node.
             MoveParty(currentNode, travelNode,StartEventVote);
+            currentNode = travelNode;
 
             
         }

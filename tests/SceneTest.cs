@@ -30,6 +30,19 @@ public abstract class SceneTest
         Host.Frames();
     }
 
+    // Joins pads 1 to count and starts the game from pad 1.
+    protected static void StartGame(int count)
+    {
+        for (int pad = 1; pad <= count; pad++)
+            Tap("Joy" + pad + "_A");
+        Tap("Joy1_Start");
+    }
+
+    protected static Player Avatar(int index)
+    {
+        return GameData.instance.ActiveList[index].playerAvatar.GetComponent<Player>();
+    }
+
     // The shown hints as "text icon y", once their tweens are over.
     protected static string[] Hints()
     {
