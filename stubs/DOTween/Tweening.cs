@@ -119,6 +119,11 @@ namespace DG.Tweening
 
         static float Snap(float value, bool snapping) { return snapping ? (float)Math.Round(value) : value; }
 
+        static Vector3 Snap(Vector3 value, bool snapping)
+        {
+            return new Vector3(Snap(value.x, snapping), Snap(value.y, snapping), Snap(value.z, snapping));
+        }
+
         public static int DOKill(this Transform target)
         {
             List<Tweener> found = DOTweenComponent.tweens.FindAll(t => t.target == target);
@@ -131,11 +136,7 @@ namespace DG.Tweening
             return To(target, duration, () =>
             {
                 Vector3 from = target.localPosition;
-                return k =>
-                {
-                    Vector3 p = from + (endValue - from) * k;
-                    target.localPosition = new Vector3(Snap(p.x, snapping), Snap(p.y, snapping), Snap(p.z, snapping));
-                };
+                return k => target.localPosition = Snap(from + (endValue - from) * k, snapping);
             });
         }
 
@@ -184,8 +185,7 @@ namespace DG.Tweening
                 return k =>
                 {
                     float swing = (float)Math.Sin(k * vibrato * Math.PI) * (1 - k);
-                    Vector3 p = from + punch * (swing < 0 ? swing * elasticity : swing);
-                    target.localPosition = new Vector3(Snap(p.x, snapping), Snap(p.y, snapping), Snap(p.z, snapping));
+                    target.localPosition = Snap(from + punch * (swing < 0 ? swing * elasticity : swing), snapping);
                 };
             });
         }

@@ -78,7 +78,9 @@ namespace UnityEngine
             T found = GetComponent<T>();
             foreach (Transform child in transform.children)
             {
-                if (found == null && child.gameObject.activeSelf)
+                if (found != null)
+                    return found;
+                if (child.gameObject.activeSelf)
                     found = child.gameObject.GetComponentInChildren<T>();
             }
             return found;
