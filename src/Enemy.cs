@@ -44,8 +44,8 @@ public class Enemy : MonoBehaviour {
 				TargetNewPlayer();
 			}
 
-			// The coroutine returns the state to Idle after the cooldown; until then Wait blocks
-			// both moving and attacking.
+			// The coroutine returns the state to Idle after the cooldown, unless the enemy died; until
+			// then Wait blocks both moving and attacking.
 			StartCoroutine(AttackDelay());
 
 		}
@@ -66,7 +66,9 @@ public class Enemy : MonoBehaviour {
 
 	IEnumerator AttackDelay(){
 		yield return new WaitForSeconds(Data.AttackCooldown);
-		_CurrentState = state.Idle;
+		if (!IsDead) {
+			_CurrentState = state.Idle;
+		}
 	}
 
 	public void SetInitialTarget(){

@@ -52,7 +52,7 @@ public class Player : MonoBehaviour
 		get
 		{
 			// WindUp is allowed so the release of A can still fire the charged attack.
-			return (Stamina >= Stats.BaseAttackCost) && (CurrentState == state.Idle || CurrentState == state.Walk || CurrentState == state.WindUp);
+			return (Stamina >= Stats.BaseAttackCost && (CurrentState == state.Idle || CurrentState == state.Walk)) || CurrentState == state.WindUp;
 		}
 	}
 
@@ -102,7 +102,10 @@ public class Player : MonoBehaviour
                 if (Stamina <= 0)
                 {
                     Stamina = 0;
-                    Attack();
+                    if (CurrentState == state.WindUp)
+                    {
+                        Attack();
+                    }
                 }
             }
  
@@ -264,7 +267,15 @@ public class Player : MonoBehaviour
                 // Overflow that stamina could not absorb goes to health.
                 Health -= Mathf.FloorToInt(Mathf.Abs(Stamina));
                 Stamina = 0;
-                CurrentState = state.Hit;
+                if (Health <= 0)
+                {
+                    Health = 0;
+                    CurrentState = Player.state.Dead;
+                }
+                else
+                {
+                    CurrentState = state.Hit;
+                }
             }
             else
             {
@@ -287,7 +298,7 @@ public class Player : MonoBehaviour
 
         if (CurrentState != state.Dead)
         {
-        	// After 0.4 s the state returns to Idle, whatever it was by then.
+        	// After 0.4 s the state returns to Idle, whatever it was by then, unless the player died.
         	StartCoroutine(CompleteAnimation());
 			
 		}
@@ -305,7 +316,9 @@ public class Player : MonoBehaviour
 	
 	IEnumerator CompleteAnimation(){
 		yield return new WaitForSeconds (0.4f);
-		CurrentState = Player.state.Idle;
+		if (CurrentState != Player.state.Dead) {
+			CurrentState = Player.state.Idle;
+		}
 		gameObject.GetComponentInChildren<Animator> ().SetInteger ("state", (int)CurrentState);
 	}
 

@@ -189,10 +189,12 @@ public class UI_Map : MonoBehaviour
         {
             Debug.Log("dskjfkjsdnfkjsdnf");
             GameObject icon = PlayerIcons[i];
+            // Only the last icon, which starts last, hands on once the whole party has arrived.
+            TweenCallback arrived = i == PlayerIcons.Count - 1 ? callback : null;
             //move to start
             icon.transform.DOLocalMove(from.gameObject.transform.localPosition,0.1f,false).SetDelay(0.1f * i).OnComplete(() =>
             {
-                icon.transform.DOLocalMove(too.gameObject.transform.localPosition, speed, false).OnStart(() => { WalkBounce(icon,speed); }).OnComplete(callback);
+                icon.transform.DOLocalMove(too.gameObject.transform.localPosition, speed, false).OnStart(() => { WalkBounce(icon,speed); }).OnComplete(arrived);
             });
 
         }

@@ -26,6 +26,11 @@ public class EnemyTests : SceneTest
         Assert.Equal(95, Avatar(1).Health);
         Host.Frames(70);
         Assert.Equal(90, Avatar(1).Health);
+
+        enemy.TakeDamage(enemy.Data.Health);
+        Host.Frames(200);
+        Assert.True(enemy.IsDead);
+        Assert.Equal(90, Avatar(1).Health);
     }
 
     [Fact]

@@ -65,12 +65,22 @@ public class FightTests : SceneTest
         Host.Frames();
         Assert.Equal(77, Avatar(1).Health);
         Assert.Equal(100, Avatar(2).Health);
+
+        // A release fires even when the press left less stamina than the base cost.
+        Host.Frames(25);
+        Host.Press("Joy1_B");
+        Host.Frames();
+        Avatar(0).TakeDamage((int)Avatar(0).Stamina - 15);
+        Host.Release("Joy1_B");
+        Host.Frames(25);
+        Tap("Joy1_A");
+        Assert.Equal(Player.state.Attack, Avatar(0).CurrentState);
     }
 
     [Fact]
     public void TakeDamageRules()
     {
-        StartGame(1);
+        StartGame(2);
         Player player = Avatar(0);
         Tap("Joy1_A");
         Assert.Equal(Player.state.Attack, player.CurrentState);
@@ -100,10 +110,19 @@ public class FightTests : SceneTest
 
         Host.Release("Joy1_B");
         Host.Frames(25);
+        player.TakeDamage(10);
+        Host.Frames(5);
         player.TakeDamage(200);
         Host.Frames(30);
         Assert.Equal(Player.state.Dead, player.CurrentState);
         Assert.Equal(0, player.Health);
+
+        Host.Press("Joy2_B");
+        Host.Frames();
+        Avatar(1).TakeDamage(250);
+        Host.Frames(30);
+        Assert.Equal(Player.state.Dead, Avatar(1).CurrentState);
+        Assert.Equal(0, Avatar(1).Health);
     }
 
     [Fact]

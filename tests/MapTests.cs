@@ -35,6 +35,7 @@ public class MapTests : SceneTest
         Tap("Joy1_A");
         Tap("Joy2_A");
         Host.Frames(120);
+        Assert.Single(log.ToString().Split('\n'), line => line.Contains("EVENT VOTE"));
         Assert.Equal("button_A", woods.nextNodes[0].button.sprite.name);
         Assert.Equal(new[] { "-150 150", "-97 150" }, Icons());
 
