@@ -119,7 +119,7 @@ public class MenuTests : SceneTest
         Assert.False(GameData.instance.AllReady());
         Tap("Joy5_Start");
         Assert.True(UIController.instance.MainMenu.activeSelf);
-        Assert.Empty(Host.roots.Where(g => g.name == "lvl_Castle"));
+        Assert.DoesNotContain(Host.roots, g => g.name == "lvl_Castle");
 
         for (int pad = 1; pad <= 5; pad++)
             Tap("Joy" + pad + "_A");
