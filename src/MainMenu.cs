@@ -180,7 +180,6 @@ public class MainMenu : MonoBehaviour
 		if (ButtonCommands.Count == 0) {
 			return;
 		}
-		float other = 0;
         for (int i = 0; i < ButtonCommands.Count; i++)
         {
             if (i < commands.Count)
@@ -190,8 +189,7 @@ public class MainMenu : MonoBehaviour
                 ButtonCommands[i].GetComponentInChildren<Text>().text = commands[i];
                 ButtonCommands[i].transform.DOKill();
                 // Hints are stacked 100 units apart going downward.
-                other = (-100 * i);
-                ButtonCommands[i].transform.DOLocalMoveY(other, 0.2f, false).SetEase(Ease.OutBounce);
+                ButtonCommands[i].transform.DOLocalMoveY(-100 * i, 0.2f, false).SetEase(Ease.OutBounce);
             }
             else
             {
