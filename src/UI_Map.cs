@@ -146,9 +146,8 @@ public class UI_Map : MonoBehaviour
         resetPollData();
         MapText.text = "Travel";
 
-        float curx = 0;
         //Move player avatars near the node
-        curx = currentNode.gameObject.transform.localPosition.x + CharIconSize;
+        float curx = currentNode.gameObject.transform.localPosition.x + CharIconSize;
         for (int i = 0; i < PlayerIcons.Count;i++)
         {
 
@@ -182,7 +181,7 @@ public class UI_Map : MonoBehaviour
     }
 
     //Move Party from one node to another
-    void MoveParty(mapNode from, mapNode too,TweenCallback callback = null)
+    void MoveParty(mapNode from, mapNode to,TweenCallback callback = null)
     {
         float speed = 1.2f;
         for (int i = 0; i < PlayerIcons.Count; i++)
@@ -194,7 +193,7 @@ public class UI_Map : MonoBehaviour
             //move to start
             icon.transform.DOLocalMove(from.gameObject.transform.localPosition,0.1f,false).SetDelay(0.1f * i).OnComplete(() =>
             {
-                icon.transform.DOLocalMove(too.gameObject.transform.localPosition, speed, false).OnStart(() => { WalkBounce(icon,speed); }).OnComplete(arrived);
+                icon.transform.DOLocalMove(to.gameObject.transform.localPosition, speed, false).OnStart(() => { WalkBounce(icon,speed); }).OnComplete(arrived);
             });
 
         }
